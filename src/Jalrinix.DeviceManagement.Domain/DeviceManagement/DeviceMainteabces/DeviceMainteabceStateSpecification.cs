@@ -1,0 +1,45 @@
+using System;
+using System.Linq;
+using System.Linq.Expressions;
+using Volo.Abp.Auditing;
+using Volo.Abp.Domain.Entities;
+using Volo.Abp.Specifications;
+using Jalrinix.DeviceManagement.Audits;
+using Jalrinix.DeviceManagement.DeviceMainteabces;
+using System.Collections.Generic;
+
+namespace Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabces
+{
+    /// <summary>
+    /// 根据保养配置表状态条件筛选
+    /// 是否可用（1：保养未开始 2：审批中 3：已驳回 4：已生效 5：保养执行中 6：保养已完成）
+    /// </summary>
+    public class DeviceMainteabceStateSpecification : Specification<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce>
+    {
+        public DeviceMainteabceStateSpecification(AuditState? state, List<System.Guid> auditIds)
+        {
+            State = state;
+            AuditIds = auditIds;
+        }
+
+        public AuditState? State { get; set; }
+
+        public List<System.Guid> AuditIds { get; set; }
+
+        public override Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> ToExpression()
+        {
+            Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> expression = o => true;
+            if (State.HasValue && State != AuditState.All || AuditIds == null)
+            {
+                Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> one = o => o.AuditState == this.State;
+                expression = expression.And(one);
+            }
+            if (State.HasValue && State == AuditState.All && AuditIds != null)
+            {
+                Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> one = o => AuditIds.Contains(o.Id);
+                expression = expression.And(one);
+            }
+            return expression;
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.Extensions.Caching.Distributed;
+using Volo.Abp;
+using Volo.Abp.Caching;
+using Volo.Abp.Domain.Services;
+
+namespace Jalrinix.DeviceManagement.RiskRanks;
+
+public class RiskRankManager : DomainService, IRiskRankManager
+{
+    private readonly IRiskRankRepository _riskRankRepository;
+
+    public RiskRankManager(
+        IDistributedCache<RiskRank> distributedCache
+        , IRiskRankRepository riskRanks
+        )
+    {
+        _riskRankRepository = riskRanks;
+        DistributedCache = distributedCache;
+    }
+
+    public async Task<RiskRank> FindByScopeAsync(decimal scope)
+    {
+        var cache = await DistributedCache.GetOrAddAsync(
+            key: scope.ToString(),
+            factory: async () =>
+            {
+                var result= await _riskRankRepository.FindByScopeAsync(
+                   scope
+                    );
+                return result;
+            },
+            optionsFactory: () => new DistributedCacheEntryOptions
+            {
+                AbsoluteExpirationRelativeToNow = TimeSpan.FromMinutes(5)
+            });
+
+        return cache;
+    }
+
+    public async Task<RiskRank> FindByScopesAsync(
+        IEnumerable<decimal> scopes)
+    {
+        var scope = scopes.Average();
+
+        var result =await FindByScopeAsync(scope);
+
+        return result;
+    }
+
+    protected IDistributedCache<RiskRank> DistributedCache { get; }
+}
