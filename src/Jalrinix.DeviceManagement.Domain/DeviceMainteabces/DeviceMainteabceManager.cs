@@ -175,12 +175,12 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces
                     id: GuidGenerator.Create(),
                     code: GuidGenerator.Create().ToString(),
                     name: deviceReviewWithResult.Review.DeviceName + "-计划维保",
-                    publishType: 1,
+                    level: 1,
                     organizationUnitId: defaultOrganizationUnitId,
                     DeviceMainteabceType.计划维保,
                     deviceReviewWithResult.Review.Id,
-                    processDefinitionKey: null,
-                    title: deviceReviewWithResult.Review.DeviceName + "-计划维保",
+                    timeStrategyId: null,
+                    description: deviceReviewWithResult.Review.DeviceName + "-计划维保",
                     tenantId: deviceReviewWithResult.Review.TenantId
                     )
                 {
@@ -191,7 +191,7 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces
                     deviceReviewWithResult.Review.DeviceId,
                     deviceMainteabce.Id, deviceReviewWithResult.Review.DeviceName,
                     deviceReviewWithResult.Review.DeviceCode, deviceReviewWithResult.Review.DevicePosition,
-                    deviceReviewWithResult.Review.DeviceOrganizationUnit, state: "Default",
+                    deviceReviewWithResult.Review.DeviceOrganizationUnit, group: "Default",
                     tenantId: deviceReviewWithResult.Review.TenantId);
                 deviceMainteabce.AddDetail(mainteabceDetail);
 

@@ -29,7 +29,7 @@ public class DeviceMainteabceWorkOrderManager : DomainService, IDeviceMainteabce
     private readonly IListDataRepository _listDataRepository;
     private readonly IListDataItemRepository _listDataItemRepository;
     private readonly IDeviceMainteabceWorkOrderRepository _deviceMainteabceWorkOrderRepositry;
-    private readonly IDeviceManagementCodeGenerator _deviceManagementCodeGenerator;
+    private readonly IDeviceMainteabceCodeGenerator _deviceManagementCodeGenerator;
     private readonly IDeviceMainteabceManager _deviceMainteabceManager;
     private readonly IListDataManager _listDataManager;
     private readonly IDeviceAccessoryManager _deviceAccessoryManager;
@@ -42,7 +42,7 @@ public class DeviceMainteabceWorkOrderManager : DomainService, IDeviceMainteabce
         IListDataItemRepository listDataItems,
         IDeviceMainteabceWorkOrderRepository deviceMainteabceWorkOrders,
         IDeviceMainteabceManager deviceMainteabceManager,
-        IDeviceManagementCodeGenerator deviceManagementCodeGenerator,
+        IDeviceMainteabceCodeGenerator deviceManagementCodeGenerator,
         IListDataManager listDataManager,
         IDeviceAccessoryManager deviceAccessoryManager)
     {
@@ -58,7 +58,7 @@ public class DeviceMainteabceWorkOrderManager : DomainService, IDeviceMainteabce
 
     public async Task<List<ListDataItem>> GetListDataItemsAsync(Guid id)
     {
-        return await _listDataItemRepository.GetListByBusinessAsync(DeviceMainteabceWorkOrder.FullTypeName, id.ToString());
+        return await _listDataItemRepository.GetListByBusinessAsync(DeviceMainteabceWorkOrder.FullTypeName, (await _deviceMainteabceWorkOrderRepositry.GetAsync(id)).GetEntityId());
     }
 
     public async Task<ListDataWithDetails> GetListDataAsync(Guid id)

@@ -1,7 +1,5 @@
 using Jalrinix.DeviceManagement.Audits;
 using Jalrinix.DeviceManagement.DeviceMainteabces;
-using Jalrinix.DeviceManagement.ProductStructures;
-using Jalrinix.DeviceManagement.WorkOrders;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

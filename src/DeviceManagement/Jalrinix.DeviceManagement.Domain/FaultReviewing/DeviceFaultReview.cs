@@ -1,4 +1,3 @@
-using Jalrinix.DeviceManagement.ProductStructures;
 using System;
 using Volo.Abp.Auditing;
 using Volo.Abp.Domain.Entities.Auditing;

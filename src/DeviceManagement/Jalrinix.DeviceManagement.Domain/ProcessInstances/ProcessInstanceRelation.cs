@@ -1,5 +1,4 @@
 using Jalrinix.DeviceManagement.Audits;
-using Jalrinix.DeviceManagement.ProcessManagement.ProcessDefinition;
 using System;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.MultiTenancy;

@@ -18,7 +18,7 @@ public class DeviceReviewResult : Entity<Guid>, IMultiTenant
         return EntityTypeHelper.GetString(new Dictionary<string, object>
         {
             {nameof(ReviewId), ReviewId},
-            {nameof(ResultId), Id},
+            {"ResultId", Id},
             {nameof(Group), Group}
         });
     }

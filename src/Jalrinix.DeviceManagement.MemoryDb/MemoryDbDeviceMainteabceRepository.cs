@@ -1,0 +1,10 @@
+using System;
+using Jalrinix.DeviceManagement.DeviceMainteabces;
+using Volo.Abp.Domain.Repositories.MemoryDb;
+
+namespace Jalrinix.DeviceManagement.MemoryDb
+{
+    public class MemoryDbDeviceMainteabceRepository : MemoryDbRepository<DeviceMainteabce, Guid>, IDeviceMainteabceRepository
+    {
+    }
+}
