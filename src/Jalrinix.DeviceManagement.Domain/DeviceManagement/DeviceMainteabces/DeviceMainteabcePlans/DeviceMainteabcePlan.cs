@@ -104,8 +104,8 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabcePlans
             {
                 Devices.Add(new DeviceMainteabcePlanDevice(planDeviceId, deviceId, Id, Name, deviceName, deviceCode,
                     manageOrganizationUnitId, placeOfStorage, workCenter, isMainteabce, reviewDeviceId, remark));
+                DeviceAmount++;
             }
-            DeviceAmount++;
             return this;
         }
         public virtual DeviceMainteabcePlan UpdateDevice(Guid? deviceId, string deviceName, string deviceCode,
@@ -128,8 +128,7 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabcePlans
         }
         public virtual DeviceMainteabcePlan RemoveDevice(Guid deviceId)
         {
-            Devices.RemoveAll(x => x.DeviceId == deviceId);
-            DeviceAmount--;
+            DeviceAmount -= Devices.RemoveAll(x => x.DeviceId == deviceId).Count;
             return this;
         }
     }
