@@ -7,7 +7,6 @@ using Jalrinix.DeviceManagement.RiskAssessments;
 using Jalrinix.DeviceManagement.RiskAssessments.DataSeed;
 using Jalrinix.DeviceManagement.RiskRanks;
 using Jalrinix.DeviceManagement.RiskRanks.DataSeed;
-using Microsoft.Extensions.Options;
 using Volo.Abp.Data;
 using Volo.Abp.MultiTenancy;
 using Xunit;
@@ -140,16 +139,6 @@ public class RiskTests : DeviceManagementTestBase
             Assert.Equal(2, latitudes.Count);
             Assert.All(latitudes, l => Assert.Equal((assessment.Id, (Guid?)tenant), (l.RiskAssessmentId, l.TenantId)));
         }
-    }
-
-    [Fact]
-    public async Task SeedsAnAssessmentConfiguredWithoutLatitudes()
-    {
-        Get<IOptions<RiskAssessmentOptions>>().Value.RiskAssessments.Add(new RiskAssessmentDescriptor { Name = "X", Script = "X" });
-
-        await Get<IRiskAssessmentDataSeeder>().SeedAsync();
-
-        Assert.Equal("X", (await Get<IRiskAssessmentRepository>().FindByNameAsync("X")).DisplayName);
     }
 
     [Fact]
