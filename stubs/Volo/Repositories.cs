@@ -2,7 +2,8 @@
 // Volo.Abp.MemoryDb): one store per entity type for the whole application; an aggregate's child entities
 // (the entities in its collections) stored and removed with it, as a database's rows would be; IMultiTenant
 // rows seen only by their current tenant; queryables that EF Core's async operators accept; insert and
-// update publish EntityCreatedEventData<T> / EntityUpdatedEventData<T> and the aggregate's local events.
+// update publish EntityCreatedEventData<T> / EntityUpdatedEventData<T> and the aggregate's local events;
+// saving an entity or a child fills its creation time and creator, where still unset, from the clock and the current user.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,11 +15,13 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore.Query;
+using Volo.Abp.Auditing;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.Domain.Entities.Events;
 using Volo.Abp.EventBus.Local;
 using Volo.Abp.MultiTenancy;
+using Volo.Abp.Users;
 
 namespace Volo.Abp.Domain.Repositories
 {
@@ -69,6 +72,12 @@ namespace Volo.Abp.Domain.Repositories.MemoryDb
     {
         private readonly Dictionary<Type, List<IEntity>> _tables = new Dictionary<Type, List<IEntity>>();
         private readonly ConditionalWeakTable<IEntity, List<IEntity>> _children = new ConditionalWeakTable<IEntity, List<IEntity>>();
+        private readonly ICurrentUser _currentUser;
+
+        public MemoryDatabase(ICurrentUser currentUser)
+        {
+            _currentUser = currentUser;
+        }
 
         public List<IEntity> Table(Type entityType)
         {
@@ -84,6 +93,7 @@ namespace Volo.Abp.Domain.Repositories.MemoryDb
 
         public void Save(IEntity entity)
         {
+            SetCreationProperties(entity);
             var table = Table(entity.GetType());
             var index = table.FindIndex(row => row.GetKeys().SequenceEqual(entity.GetKeys()));
             if (index < 0)
@@ -115,6 +125,27 @@ namespace Volo.Abp.Domain.Repositories.MemoryDb
                 children.ForEach(Remove);
                 _children.Remove(entity);
             }
+        }
+
+        private void SetCreationProperties(IEntity entity)
+        {
+            if (entity is IHasCreationTime { CreationTime.Ticks: 0 })
+            {
+                Property(entity, nameof(IHasCreationTime.CreationTime)).SetValue(entity, DateTime.Now);
+            }
+            var creatorId = Property(entity, nameof(IMustHaveCreator.CreatorId));
+            if (_currentUser.Id.HasValue && (creatorId?.PropertyType == typeof(Guid) || creatorId?.PropertyType == typeof(Guid?))
+                && Guid.Empty.Equals(creatorId.GetValue(entity) ?? Guid.Empty))
+            {
+                creatorId.SetValue(entity, _currentUser.Id);
+            }
+        }
+
+        /// <summary>The property as its declaring type holds it, so that a private setter can be called.</summary>
+        private static PropertyInfo Property(IEntity entity, string name)
+        {
+            var property = entity.GetType().GetProperty(name);
+            return property?.DeclaringType.GetProperty(name);
         }
 
         private static List<IEntity> ChildrenOf(IEntity entity)

@@ -1,5 +1,5 @@
 // Stand-in for the rest of the ABP framework that the module calls: domain services, GUID generator, current
-// tenant, unit of work (the in-memory store writes at once), data seeding, settings (values from configuration
+// tenant, current user (set by the host or a test for a scope; no sign-in), unit of work (the in-memory store writes at once), data seeding, settings (values from configuration
 // "Settings:<name>", else the definition's default), IDistributedCache<T> handed on to
 // Microsoft.Extensions.Caching.Memory, localizable strings, background job names, specifications, and the
 // framework's module classes.
@@ -82,19 +82,43 @@ namespace Volo.Abp.MultiTenancy
         {
             var parentId = _id.Value;
             _id.Value = id;
-            return new TenantRestorer(() => _id.Value = parentId);
+            return new ScopeRestorer(() => _id.Value = parentId);
+        }
+    }
+
+    internal class ScopeRestorer : IDisposable
+    {
+        private readonly Action _restore;
+
+        public ScopeRestorer(Action restore)
+        {
+            _restore = restore;
         }
 
-        private class TenantRestorer : IDisposable
+        public void Dispose() => _restore();
+    }
+}
+
+namespace Volo.Abp.Users
+{
+    public interface ICurrentUser
+    {
+        Guid? Id { get; }
+
+        IDisposable Change(Guid? id);
+    }
+
+    public class CurrentUser : ICurrentUser, ISingletonDependency
+    {
+        private readonly AsyncLocal<Guid?> _id = new AsyncLocal<Guid?>();
+
+        public Guid? Id => _id.Value;
+
+        public IDisposable Change(Guid? id)
         {
-            private readonly Action _restore;
-
-            public TenantRestorer(Action restore)
-            {
-                _restore = restore;
-            }
-
-            public void Dispose() => _restore();
+            var parentId = _id.Value;
+            _id.Value = id;
+            return new ScopeRestorer(() => _id.Value = parentId);
         }
     }
 }

@@ -56,11 +56,11 @@ public class FaultReviewTests : DeviceManagementTestBase
     }
 
     [Theory]
-    [InlineData(FailureObject.Device, "Jalrinix.DeviceManagement.Products.ProductTree", FailureObject.Device)]
-    [InlineData(FailureObject.Product, "Jalrinix.DeviceManagement.ProductTemplates.ProductTemplate", FailureObject.Product)]
-    [InlineData(FailureObject.Asset, "AM.AssetManager.Asset", FailureObject.Asset)]
-    [InlineData(FailureObject.AssetModel, "RootModel.Model.ModelInstance", FailureObject.Asset)]
-    public async Task EntityTypeOfEachFailureObjectAndBack(FailureObject kind, string typeName, FailureObject back)
+    [InlineData(FailureObject.Device, "Jalrinix.DeviceManagement.Products.ProductTree")]
+    [InlineData(FailureObject.Product, "Jalrinix.DeviceManagement.ProductTemplates.ProductTemplate")]
+    [InlineData(FailureObject.Asset, "AM.AssetManager.Asset")]
+    [InlineData(FailureObject.AssetModel, "RootModel.Model.ModelInstance")]
+    public async Task EntityTypeOfEachFailureObjectAndBack(FailureObject kind, string typeName)
     {
         var id = Guid.NewGuid();
         var tree = await Get<IProductTreeRepository>().InsertAsync(new ProductTree(id, "C", "泵", null, null, null));
@@ -76,7 +76,7 @@ public class FaultReviewTests : DeviceManagementTestBase
             _ => id.ToString()
         };
         Assert.Equal((typeName, entityId), (type.EntityTypeName, type.EntityId));
-        Assert.Equal(back, FailureModeEntityTypeHelper.GetFailureObject(type.EntityTypeName));
+        Assert.Equal(kind, FailureModeEntityTypeHelper.GetFailureObject(type.EntityTypeName));
     }
 
     [Theory]

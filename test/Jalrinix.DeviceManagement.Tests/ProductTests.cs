@@ -96,6 +96,9 @@ public class ProductTests : DeviceManagementTestBase
 
         product.RemoveUpdateCode(ProductUpdateState.修改).RemoveUpdateCode(ProductUpdateState.确认);
         Assert.Equal(new[] { ProductUpdateState.新建 }, product.GetUpdateCode());
+
+        product.RemoveUpdateCode(ProductUpdateState.新建);
+        Assert.Empty(product.GetUpdateCode());
     }
 
     [Fact]

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalrinix.AttachmentManagement.Attachments;
+using Jalrinix.DeviceManagement.Audits;
 using Jalrinix.DeviceManagement.CodeGenerator;
 using Jalrinix.DeviceManagement.DeviceAccessories;
 using Jalrinix.DeviceManagement.DeviceMainteabces;
@@ -11,6 +12,7 @@ using Jalrinix.Todo.Items;
 using Jalrinix.WorkList.ListDefine;
 using Volo.Abp.Data;
 using Volo.Abp.Specifications;
+using Volo.Abp.Users;
 using Xunit;
 using static Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabceType;
 using static Jalrinix.DeviceManagement.DeviceMainteabces.WorkOrderState;
@@ -182,6 +184,27 @@ public class WorkOrderTests : DeviceManagementTestBase
     private static void Agree(bool expected, DeviceMainteabceWorkOrder o, ISpecification<DeviceMainteabceWorkOrder> current,
         ISpecification<DeviceMainteabceWorkOrder> old, params bool[] extensions) =>
         Assert.All(extensions.Append(current.IsSatisfiedBy(o)).Append(old.IsSatisfiedBy(o)), x => Assert.Equal(expected, x));
+
+    [Fact]
+    public async Task AuditedSpecifications_FindTheOrderByTheUserWhoAddedItsAuditRecord()
+    {
+        var repository = Get<IDeviceMainteabceWorkOrderRepository>();
+        var order = await repository.InsertAsync(Order().SetState(WaitAudit));
+        Guid a = Guid.NewGuid(), b = Guid.NewGuid();
+        using (Get<ICurrentUser>().Change(a))
+        {
+            order.AuditRecords.Add(new DeviceMainteabceWorkOrderAuditRecord(Guid.NewGuid(), order.Id, AuditResult.Approved));
+            await repository.UpdateAsync(order);
+        }
+
+        Assert.Single(await repository.GetListAsync(new N.WorkOrderIsAuditedSpecification(a).ToExpression()));
+        Assert.Empty(await repository.GetListAsync(new N.WorkOrderIsAuditedSpecification(b).ToExpression()));
+        var stored = await repository.GetAsync(order.Id);
+        Agree(true, stored, new N.WorkOrderIsAuditedSpecification(a), new WorkOrderIsAuditedSpecification(a),
+            WorkOrderStateExtensions.IsAudited(stored, a), DeviceMainteabceWorkOrderExtensions.IsAudited(stored, a));
+        Agree(false, stored, new N.WorkOrderIsAuditedSpecification(b), new WorkOrderIsAuditedSpecification(b),
+            WorkOrderStateExtensions.IsAudited(stored, b), DeviceMainteabceWorkOrderExtensions.IsAudited(stored, b));
+    }
 
     [Theory]
     [InlineData(Ready, false, false, false, false)]

@@ -72,10 +72,7 @@ public class Product : FullAuditedAggregateRoot<Guid>, IMultiTenant
         if (!UpdateCode.IsNullOrEmpty())
         {
             var tempUpdateCodes = UpdateCode.Split(".").Where(t => t != productUpdateState.GetDescription()).ToList();
-            if (tempUpdateCodes.Any())
-            {
-                UpdateCode = string.Join(".", tempUpdateCodes);
-            }
+            UpdateCode = string.Join(".", tempUpdateCodes);
         }
 
         return this;

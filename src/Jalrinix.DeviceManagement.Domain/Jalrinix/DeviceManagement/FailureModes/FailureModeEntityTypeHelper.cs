@@ -30,6 +30,11 @@ namespace Jalrinix.DeviceManagement.FailureModes
             {
                 return FailureObject.Product;
             }
+
+            if (entityTypeName == AssetModelEntityTypeName)
+            {
+                return FailureObject.AssetModel;
+            }
             return FailureObject.Asset;
         }
         public async Task<EntityTypeDto> SetEntityType(FailureObject failureObject, Guid failureObjectId)
