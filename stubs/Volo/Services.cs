@@ -1,8 +1,8 @@
 // Stand-in for the rest of the ABP framework that the module calls: domain services, GUID generator, current
-// tenant, current user (set by the host or a test for a scope; no sign-in), unit of work (the in-memory store writes at once), data seeding, settings (values from configuration
-// "Settings:<name>", else the definition's default), IDistributedCache<T> handed on to
-// Microsoft.Extensions.Caching.Memory, localizable strings, background job names, specifications, and the
-// framework's module classes.
+// tenant, current user (set by the host or a test for a scope; no sign-in), unit of work (the in-memory store
+// writes at once), data seeding, settings (values from configuration "Settings:<name>", else the definition's
+// default), IDistributedCache<T> handed on to Microsoft.Extensions.Caching.Memory, localizable strings,
+// background job names, specifications, and the framework's module classes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -78,24 +78,29 @@ namespace Volo.Abp.MultiTenancy
 
         public Guid? Id => _id.Value;
 
-        public IDisposable Change(Guid? id, string name = null)
-        {
-            var parentId = _id.Value;
-            _id.Value = id;
-            return new ScopeRestorer(() => _id.Value = parentId);
-        }
+        public IDisposable Change(Guid? id, string name = null) => IdScope.Change(_id, id);
     }
 
-    internal class ScopeRestorer : IDisposable
+    /// <summary>Sets an ambient id for a scope; disposing it puts the previous id back.</summary>
+    internal class IdScope : IDisposable
     {
-        private readonly Action _restore;
+        private readonly AsyncLocal<Guid?> _id;
+        private readonly Guid? _parentId;
 
-        public ScopeRestorer(Action restore)
+        private IdScope(AsyncLocal<Guid?> id)
         {
-            _restore = restore;
+            _id = id;
+            _parentId = id.Value;
         }
 
-        public void Dispose() => _restore();
+        public static IDisposable Change(AsyncLocal<Guid?> id, Guid? value)
+        {
+            var scope = new IdScope(id);
+            id.Value = value;
+            return scope;
+        }
+
+        public void Dispose() => _id.Value = _parentId;
     }
 }
 
@@ -114,12 +119,7 @@ namespace Volo.Abp.Users
 
         public Guid? Id => _id.Value;
 
-        public IDisposable Change(Guid? id)
-        {
-            var parentId = _id.Value;
-            _id.Value = id;
-            return new ScopeRestorer(() => _id.Value = parentId);
-        }
+        public IDisposable Change(Guid? id) => IdScope.Change(_id, id);
     }
 }
 
