@@ -32,6 +32,7 @@ public static class Program
             .AddJsonFile("appsettings.json")
             .Build();
         using var application = AbpApplicationFactory.Create<DeviceManagementHostModule>(configuration);
+        application.Initialize();
         var services = application.ServiceProvider;
 
         await services.GetRequiredService<IRiskRankDataSeeder>().SeedAsync();

@@ -2,6 +2,7 @@
 // an application factory that walks the [DependsOn] graph, registers each module assembly's
 // ITransientDependency / ISingletonDependency classes as themselves and their interfaces, calls each
 // module's ConfigureServices and fills public settable properties of the services from the container.
+// As in ABP, the application's service provider is there only once Initialize has been called.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -83,6 +84,8 @@ namespace Volo.Abp
     public interface IAbpApplication : IDisposable
     {
         IServiceProvider ServiceProvider { get; }
+
+        void Initialize();
     }
 
     public static class AbpApplicationFactory
@@ -106,7 +109,7 @@ namespace Volo.Abp
                 module.ServiceConfigurationContext = new ServiceConfigurationContext(services);
                 module.ConfigureServices(module.ServiceConfigurationContext);
             }
-            return new AbpApplication(services.BuildServiceProvider());
+            return new AbpApplication(services);
         }
 
         private static void AddModule(Type moduleType, List<AbpModule> modules, HashSet<Type> visited)
@@ -174,16 +177,19 @@ namespace Volo.Abp
 
         private class AbpApplication : IAbpApplication
         {
-            private readonly ServiceProvider _serviceProvider;
+            private readonly IServiceCollection _services;
+            private ServiceProvider _serviceProvider;
 
-            public AbpApplication(ServiceProvider serviceProvider)
+            public AbpApplication(IServiceCollection services)
             {
-                _serviceProvider = serviceProvider;
+                _services = services;
             }
 
             public IServiceProvider ServiceProvider => _serviceProvider;
 
-            public void Dispose() => _serviceProvider.Dispose();
+            public void Initialize() => _serviceProvider = _services.BuildServiceProvider();
+
+            public void Dispose() => _serviceProvider?.Dispose();
         }
     }
 }

@@ -18,6 +18,7 @@ public abstract class DeviceManagementTestBase : IDisposable
     {
         _application = AbpApplicationFactory.Create<DeviceManagementDomainModule>(
             new ConfigurationBuilder().AddInMemoryCollection(configuration ?? new Dictionary<string, string>()).Build());
+        _application.Initialize();
     }
 
     protected T Get<T>() => _application.ServiceProvider.GetRequiredService<T>();
