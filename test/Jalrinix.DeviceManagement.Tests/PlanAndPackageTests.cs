@@ -112,6 +112,8 @@ public class PlanAndPackageTests : DeviceManagementTestBase
         Assert.True(Ok(pending, AuditState.All, ids));
         Assert.False(Ok(approved, AuditState.All, ids));
         Assert.True(Ok(approved, null, ids));
+        Assert.True(Ok(approved, null, null));
+        Assert.True(Ok(approved, AuditState.All, null));
     }
 
     [Theory]

@@ -121,6 +121,9 @@ public class WorkOrderTests : DeviceManagementTestBase
     [Fact]
     public async Task CodeGenerator_PlanAndDailyCodes_DatedDistinctAndNeverRepeated()
     {
+        var day = DateTime.Now.ToString("yyyyMMdd");
+        var saved = DeviceManagementCodeGenerator.PlanWorkOrderPrefix + day + "0041";
+        await Get<IDeviceMainteabceWorkOrderRepository>().InsertAsync(new DeviceMainteabceWorkOrder(Guid.NewGuid(), Guid.NewGuid(), saved, "Saved", Begin, End));
         var codes = new List<string>();
         for (var i = 0; i < 3; i++)
         {
@@ -128,7 +131,7 @@ public class WorkOrderTests : DeviceManagementTestBase
             codes.Add(await Get<IDeviceMainteabceCodeGenerator>().CreateDailyWorkOrderCodeAsync());
         }
 
-        var day = DateTime.Now.ToString("yyyyMMdd");
+        Assert.Equal(DeviceManagementCodeGenerator.PlanWorkOrderPrefix + day + "0042", codes[0]);
         Assert.Equal(3, codes.Count(x => x.StartsWith(DeviceManagementCodeGenerator.PlanWorkOrderPrefix + day)));
         Assert.Equal(3, codes.Count(x => x.StartsWith(DeviceManagementCodeGenerator.DailyWorkOrderPrefix + day)));
         Assert.Equal(6, codes.Distinct().Count());
@@ -288,5 +291,7 @@ public class WorkOrderTests : DeviceManagementTestBase
         Assert.True(Ok(unlisted, Standard, ids, WaitAudit));
         Assert.True(Ok(unlisted, Group, ids, WaitAudit, Pending));
         Assert.True(Ok(unlisted, Group, null, WaitAudit));
+        Assert.True(Ok(listed.SetState(Completed), Machining, ids, WaitAudit));
+        Assert.False(Ok(listed, Standard, ids, WaitAudit));
     }
 }

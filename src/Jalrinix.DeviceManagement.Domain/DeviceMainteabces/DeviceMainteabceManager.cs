@@ -195,7 +195,7 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces
                     tenantId: deviceReviewWithResult.Review.TenantId);
                 deviceMainteabce.AddDetail(mainteabceDetail);
 
-                deviceMainteabce = await _deviceMainteabceRepository.InsertAsync(deviceMainteabce);
+                deviceMainteabce = await _deviceMainteabceRepository.InsertAsync(deviceMainteabce, true);
             }
 
             await CreateOrUpdateListAsync(deviceReviewWithResult, deviceMainteabce);

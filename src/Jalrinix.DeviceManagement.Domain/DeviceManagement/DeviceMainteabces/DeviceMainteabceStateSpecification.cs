@@ -29,7 +29,7 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabces
         public override Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> ToExpression()
         {
             Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> expression = o => true;
-            if (State.HasValue && State != AuditState.All || AuditIds == null)
+            if (State.HasValue && State != AuditState.All)
             {
                 Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> one = o => o.AuditState == this.State;
                 expression = expression.And(one);

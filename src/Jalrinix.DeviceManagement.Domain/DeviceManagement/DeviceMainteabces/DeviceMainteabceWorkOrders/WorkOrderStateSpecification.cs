@@ -31,7 +31,8 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabceWorkOrders
             {
                 return expression;
             }
-            if (!States.All(x => x == WorkOrderState.WaitAudit) || !States.All(x => x == WorkOrderState.Completed) || WorkOrderIds == null)
+            if (!States.All(x => x == WorkOrderState.WaitAudit) && !States.All(x => x == WorkOrderState.Completed) || WorkOrderIds == null
+                || DeviceMainteabceType != Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabceType.Group && DeviceMainteabceType != Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabceType.Machining)
             {
                 Expression<Func<DeviceMainteabceWorkOrder, bool>> stateExpression = o => States.Contains(o.State);
                 expression = expression.And(stateExpression);

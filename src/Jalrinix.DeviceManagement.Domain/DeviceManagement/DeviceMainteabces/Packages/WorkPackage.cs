@@ -113,6 +113,10 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.Packages
         public virtual DeviceMainteabcePackage SyncState()
         {
             var devices = Devices.Where(x => x.State != DeviceMainteabcePackageState.Cancel && !x.IsDeleted).ToList();
+            if (!devices.Any())
+            {
+                return this;
+            }
             if (devices.All(x => x.State == DeviceMainteabcePackageState.Distribution))
             {
                 SetState(DeviceMainteabcePackageState.Distribution);

@@ -14,7 +14,7 @@ public class RiskLatitudeScopeGrading : Entity
     {
     }
 
-    public RiskLatitudeScopeGrading(Guid latitudeScopeId, string description = null)
+    public RiskLatitudeScopeGrading(Guid latitudeScopeId, string description)
     {
         LatitudeScopeId = latitudeScopeId;
         Check.NotNull(description, nameof(description));

@@ -44,6 +44,10 @@ public class RiskRankManager : DomainService, IRiskRankManager
     public async Task<RiskRank> FindByScopesAsync(
         IEnumerable<decimal> scopes)
     {
+        if (!scopes.Any())
+        {
+            return null;
+        }
         var scope = scopes.Average();
 
         var result =await FindByScopeAsync(scope);
