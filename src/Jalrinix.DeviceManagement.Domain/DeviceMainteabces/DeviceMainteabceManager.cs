@@ -191,7 +191,7 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces
                     deviceReviewWithResult.Review.DeviceId,
                     deviceMainteabce.Id, deviceReviewWithResult.Review.DeviceName,
                     deviceReviewWithResult.Review.DeviceCode, deviceReviewWithResult.Review.DevicePosition,
-                    deviceReviewWithResult.Review.DeviceOrganizationUnit, group: "Default",
+                    deviceReviewWithResult.Review.DeviceOrganizationUnit, group: DeviceMainteabceDetail.DefaultGroup,
                     tenantId: deviceReviewWithResult.Review.TenantId);
                 deviceMainteabce.AddDetail(mainteabceDetail);
 
