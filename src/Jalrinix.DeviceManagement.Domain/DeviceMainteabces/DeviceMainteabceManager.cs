@@ -29,9 +29,9 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces
         private readonly IDeviceReviewManager _deviceReviewManager;
         private readonly IDeviceMainteabceRepository _deviceMainteabceRepository;
         private readonly IDeviceMainteabceDetailRepository _deviceMainteabceDetails;
-        private readonly WorkList.ListDefine.IListDataManager _listDataManager;
-        private readonly WorkList.ListDefine.IListDataRepository _listDataRepository;
-        private readonly WorkList.ListDefine.IListDataItemRepository _listDataItemRepository;
+        private readonly IListDataManager _listDataManager;
+        private readonly IListDataRepository _listDataRepository;
+        private readonly IListDataItemRepository _listDataItemRepository;
         private readonly IDeviceMainteabcePackageRepository _deviceMainteabcePackageRepository;
         private readonly IDeviceAccessoryManager _deviceAccessoryManager;
         private readonly IWorkListProvider _workListProvider;
@@ -43,13 +43,13 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces
             IPlanFlowableHelper planFlowableHelper,
             IDeviceReviewManager deviceReviewManager,
             IDeviceMainteabceRepository deviceMainteabces,
-            WorkList.ListDefine.IListDataManager listDataManager,
-            WorkList.ListDefine.IListDataRepository listDatas,
-            WorkList.ListDefine.IListDataItemRepository listDataItems,
+            IListDataManager listDataManager,
+            IListDataRepository listDatas,
+            IListDataItemRepository listDataItems,
             IDeviceMainteabceDetailRepository deviceMainteabceDetails,
             IDeviceMainteabcePackageRepository deviceMainteabcePackageRepository,
             IDeviceAccessoryManager deviceAccessoryManager,
-            Volo.Abp.Uow.IUnitOfWorkManager unitOfWorkManager,
+            IUnitOfWorkManager unitOfWorkManager,
             IWorkListProvider workListProvider)
         {
             _deviceReviewRepository = deviceReviewRepository;

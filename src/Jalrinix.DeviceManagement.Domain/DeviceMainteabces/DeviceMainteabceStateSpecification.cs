@@ -14,9 +14,9 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabces
     /// 根据保养配置表状态条件筛选
     /// 是否可用（1：保养未开始 2：审批中 3：已驳回 4：已生效 5：保养执行中 6：保养已完成）
     /// </summary>
-    public class DeviceMainteabceStateSpecification : Specification<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce>
+    public class DeviceMainteabceStateSpecification : Specification<DeviceMainteabce>
     {
-        public DeviceMainteabceStateSpecification(AuditState? state, List<System.Guid> auditIds)
+        public DeviceMainteabceStateSpecification(AuditState? state, List<Guid> auditIds)
         {
             State = state;
             AuditIds = auditIds;
@@ -24,19 +24,19 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabces
 
         public AuditState? State { get; set; }
 
-        public List<System.Guid> AuditIds { get; set; }
+        public List<Guid> AuditIds { get; set; }
 
-        public override Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> ToExpression()
+        public override Expression<Func<DeviceMainteabce, bool>> ToExpression()
         {
-            Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> expression = o => true;
+            Expression<Func<DeviceMainteabce, bool>> expression = o => true;
             if (State.HasValue && State != AuditState.All)
             {
-                Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> one = o => o.AuditState == this.State;
+                Expression<Func<DeviceMainteabce, bool>> one = o => o.AuditState == this.State;
                 expression = expression.And(one);
             }
             if (State.HasValue && State == AuditState.All && AuditIds != null)
             {
-                Expression<Func<Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce, bool>> one = o => AuditIds.Contains(o.Id);
+                Expression<Func<DeviceMainteabce, bool>> one = o => AuditIds.Contains(o.Id);
                 expression = expression.And(one);
             }
             return expression;

@@ -61,7 +61,7 @@ namespace Jalrinix.DeviceManagement.DeviceReviews
                 deviceReview.AddLogging(new DeviceReviewAuditLogging(
                     GuidGenerator.Create(),
                     deviceReview.Id,
-                    Audits.AuditState.Approved,
+                    AuditState.Approved,
                     userid.Value,
                     userName,
                     remark));
@@ -87,7 +87,7 @@ namespace Jalrinix.DeviceManagement.DeviceReviews
                 deviceReview.AddLogging(new DeviceReviewAuditLogging(
                     GuidGenerator.Create(),
                     deviceReview.Id,
-                    Audits.AuditState.Rejected,
+                    AuditState.Rejected,
                     userid.Value,
                     userName,
                     remark));

@@ -18,7 +18,7 @@ namespace Jalrinix.DeviceManagement.Products
             _productTemplates = productTemplates;
         }
 
-        public async Task ProductUpdateCodeAsync(System.Guid parentId, ProductUpdateState productUpdateState)
+        public async Task ProductUpdateCodeAsync(Guid parentId, ProductUpdateState productUpdateState)
         {
             var topProductTreeTemplate = await GetTopProductTreeTemplateAsync(parentId);
             var productTemplate = await _productTemplates.FindAsync(t => t.ProductTreeTemplateId == topProductTreeTemplate.Id);
@@ -32,7 +32,7 @@ namespace Jalrinix.DeviceManagement.Products
                 }
             }
         }
-        private async Task<ProductTreeTemplate> GetTopProductTreeTemplateAsync(System.Guid parentId)
+        private async Task<ProductTreeTemplate> GetTopProductTreeTemplateAsync(Guid parentId)
         {
         	var template = await _productTreeTemplates.GetAsync(parentId);
             if (template.ParentId != null)

@@ -47,7 +47,7 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.Packages
         /// <summary>
         /// 保养
         /// </summary>
-        public virtual Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabce
+        public virtual DeviceMainteabce
             Mainteabce { get; private set; }
         /// <summary>
         /// 发生月份,用于粗粒度媒体拆分
