@@ -28,7 +28,7 @@ public class DeviceMainteabceWorkOrderManager : DomainService, IDeviceMainteabce
 {
     private readonly IListDataRepository _listDataRepository;
     private readonly IListDataItemRepository _listDataItemRepository;
-    private readonly IDeviceMainteabceWorkOrderRepository _deviceMainteabceWorkOrderRepositry;
+    private readonly IDeviceMainteabceWorkOrderRepository _deviceMainteabceWorkOrderRepository;
     private readonly IDeviceMainteabceCodeGenerator _deviceManagementCodeGenerator;
     private readonly IDeviceMainteabceManager _deviceMainteabceManager;
     private readonly IListDataManager _listDataManager;
@@ -49,7 +49,7 @@ public class DeviceMainteabceWorkOrderManager : DomainService, IDeviceMainteabce
 
         _listDataRepository = listDatas;
         _listDataItemRepository = listDataItems;
-        _deviceMainteabceWorkOrderRepositry = deviceMainteabceWorkOrders;
+        _deviceMainteabceWorkOrderRepository = deviceMainteabceWorkOrders;
         _deviceMainteabceManager = deviceMainteabceManager;
         _deviceManagementCodeGenerator = deviceManagementCodeGenerator;
         _listDataManager = listDataManager;
@@ -58,12 +58,12 @@ public class DeviceMainteabceWorkOrderManager : DomainService, IDeviceMainteabce
 
     public async Task<List<ListDataItem>> GetListDataItemsAsync(Guid id)
     {
-        return await _listDataItemRepository.GetListByBusinessAsync(DeviceMainteabceWorkOrder.FullTypeName, (await _deviceMainteabceWorkOrderRepositry.GetAsync(id)).GetEntityId());
+        return await _listDataItemRepository.GetListByBusinessAsync(DeviceMainteabceWorkOrder.FullTypeName, (await _deviceMainteabceWorkOrderRepository.GetAsync(id)).GetEntityId());
     }
 
     public async Task<ListDataWithDetails> GetListDataAsync(Guid id)
     {
-        var order = await _deviceMainteabceWorkOrderRepositry.GetAsync(id);
+        var order = await _deviceMainteabceWorkOrderRepository.GetAsync(id);
         return await GetListDataOfWorkOrder(order);
     }
 
@@ -117,7 +117,7 @@ public class DeviceMainteabceWorkOrderManager : DomainService, IDeviceMainteabce
                     deviceMainteabceDetail.DeviceCode, deviceMainteabceDetail.DevicePosition,
                     deviceMainteabceDetail.DeviceOrganizationUnit);
                 workOrder.SetState(initState);
-                workOrder = await _deviceMainteabceWorkOrderRepositry.InsertAsync(workOrder, true);
+                workOrder = await _deviceMainteabceWorkOrderRepository.InsertAsync(workOrder, true);
 
                 //创建作业表
                 var newListData = new ListData(GuidGenerator.Create(), listData.List.Name, listData.List.Description,

@@ -22,7 +22,7 @@ namespace Jalrinix.DeviceManagement.DeviceReviews
         private readonly IDeviceReviewResultRepository _deviceReviewResultRepository;
         private readonly IDeviceMainteabcePlanDeviceRepository _deviceMainteabcePlanDeviceRepository;
         private readonly IListDataManager _listDataManager;
-        private readonly IListDataRepository _listDataRespository;
+        private readonly IListDataRepository _listDataRepository;
 
         public DeviceReviewManager(IDeviceReviewRepository deviceReviews,
             IDeviceReviewResultRepository deviceReviewResults,
@@ -33,7 +33,7 @@ namespace Jalrinix.DeviceManagement.DeviceReviews
             _deviceReviewResultRepository = deviceReviewResults;
             _deviceMainteabcePlanDeviceRepository = deviceMainteabcePlanDeviceRepository;
             _listDataManager = listDataManager;
-            _listDataRespository = listDatas;
+            _listDataRepository = listDatas;
         }
        /// <summary>
        /// 审核/管理员"完成"
@@ -121,7 +121,7 @@ namespace Jalrinix.DeviceManagement.DeviceReviews
             {
                 return null;
             }
-            var result = await _listDataRespository.GetWithDetailsAsync(listData.Id);
+            var result = await _listDataRepository.GetWithDetailsAsync(listData.Id);
             foreach (var item in result.Items)
             {
                 var its = await _listDataManager.GetAttachmentsAsync(item);
@@ -133,10 +133,10 @@ namespace Jalrinix.DeviceManagement.DeviceReviews
         public async Task<bool> IsMainteabceableAsync(Guid reviewId)
         {
             var deviceReviewResults = await _deviceReviewResultRepository.GetListAllAsync(reviewId);
-            foreach ( var reult in deviceReviewResults)
+            foreach ( var deviceReviewResult in deviceReviewResults)
             {
                 var listData = await _listDataManager.FindAsync(DeviceReviewResult.EntityTypeName,
-                    reult.GetEntityId());
+                    deviceReviewResult.GetEntityId());
                 if (listData != null)
                 {
                     var listDataitems = await _listDataManager.FindItemsAsync(listData.Id);
