@@ -239,8 +239,7 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces
             //关联附件
             foreach (var item in items)
             {
-                var attachments = await _listDataManager.GetAttachmentsAsync(item);
-                item.Attachments = attachments;
+                item.Attachments = await _listDataManager.GetAttachmentsAsync(item);
             }
 
             return new ListDataWithDetails {List = list, Items = items};

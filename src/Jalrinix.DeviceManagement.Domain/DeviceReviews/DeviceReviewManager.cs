@@ -124,8 +124,7 @@ namespace Jalrinix.DeviceManagement.DeviceReviews
             var result = await _listDataRepository.GetWithDetailsAsync(listData.Id);
             foreach (var item in result.Items)
             {
-                var its = await _listDataManager.GetAttachmentsAsync(item);
-                item.Attachments = its;
+                item.Attachments = await _listDataManager.GetAttachmentsAsync(item);
             }
             return result;
         }

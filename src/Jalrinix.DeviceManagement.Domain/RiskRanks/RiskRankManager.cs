@@ -24,21 +24,13 @@ public class RiskRankManager : DomainService, IRiskRankManager
 
     public async Task<RiskRank> FindByScopeAsync(decimal scope)
     {
-        var cache = await DistributedCache.GetOrAddAsync(
+        return await DistributedCache.GetOrAddAsync(
             key: scope.ToString(),
-            factory: async () =>
-            {
-                var result= await _riskRankRepository.FindByScopeAsync(
-                   scope
-                    );
-                return result;
-            },
+            factory: async () => await _riskRankRepository.FindByScopeAsync(scope),
             optionsFactory: () => new DistributedCacheEntryOptions
             {
                 AbsoluteExpirationRelativeToNow = TimeSpan.FromMinutes(5)
             });
-
-        return cache;
     }
 
     public async Task<RiskRank> FindByScopesAsync(
@@ -50,9 +42,7 @@ public class RiskRankManager : DomainService, IRiskRankManager
         }
         var scope = scopes.Average();
 
-        var result =await FindByScopeAsync(scope);
-
-        return result;
+        return await FindByScopeAsync(scope);
     }
 
     protected IDistributedCache<RiskRank> DistributedCache { get; }
