@@ -123,10 +123,10 @@ public class DeviceMainteabce : FullAuditedAggregateRoot<Guid>, IMultiTenant
 
     public virtual string TriggerId { get; private set; }
 
-    public virtual DeviceMainteabce SetTriggerId(string value,string p)
+    public virtual DeviceMainteabce SetTriggerId(string value,string triggerResult)
     {
         TriggerId = value;
-        this.SetProperty(TriggerResultKey,p);
+        this.SetProperty(TriggerResultKey,triggerResult);
         return this;
     }
 

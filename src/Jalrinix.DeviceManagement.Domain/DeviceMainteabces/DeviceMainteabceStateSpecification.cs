@@ -31,13 +31,13 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.DeviceMainteabces
             Expression<Func<DeviceMainteabce, bool>> expression = o => true;
             if (State.HasValue && State != AuditState.All)
             {
-                Expression<Func<DeviceMainteabce, bool>> one = o => o.AuditState == this.State;
-                expression = expression.And(one);
+                Expression<Func<DeviceMainteabce, bool>> stateExpression = o => o.AuditState == this.State;
+                expression = expression.And(stateExpression);
             }
             if (State.HasValue && State == AuditState.All && AuditIds != null)
             {
-                Expression<Func<DeviceMainteabce, bool>> one = o => AuditIds.Contains(o.Id);
-                expression = expression.And(one);
+                Expression<Func<DeviceMainteabce, bool>> idExpression = o => AuditIds.Contains(o.Id);
+                expression = expression.And(idExpression);
             }
             return expression;
         }

@@ -158,21 +158,21 @@ public class DeviceMainteabceWorkOrderManager : DomainService, IDeviceMainteabce
 
                     if (templateDataItem.EntityTypeName == typeof(TodoItem).FullName)
                     {
-                        var _todoItemRepository = LazyServiceProvider.LazyGetRequiredService<ITodoItemRepository>();
-                        var todoItem = await _todoItemRepository.GetAsync(Guid.Parse(templateDataItem.EntityId));
+                        var todoItemRepository = LazyServiceProvider.LazyGetRequiredService<ITodoItemRepository>();
+                        var todoItem = await todoItemRepository.GetAsync(Guid.Parse(templateDataItem.EntityId));
                         todoItem.SetOrderCode(workOrder.Id.ToString(), workOrder.Code);
 
-                        await _todoItemRepository.UpdateAsync(todoItem);
+                        await todoItemRepository.UpdateAsync(todoItem);
                     }
                     if (templateDataItem.EntityTypeName == typeof(DeviceFaultReview).FullName)
                     {
-                        var _faultReviewRepository = LazyServiceProvider.LazyGetRequiredService<IDeviceFaultReviewRepository>();
-                        var faultReview = await _faultReviewRepository.GetAsync(Guid.Parse(templateDataItem.EntityId));
+                        var faultReviewRepository = LazyServiceProvider.LazyGetRequiredService<IDeviceFaultReviewRepository>();
+                        var faultReview = await faultReviewRepository.GetAsync(Guid.Parse(templateDataItem.EntityId));
                         var evaluationExecution = faultReview.FaultEvaluation.FaultEvaluationExecutions.First(x => x.EntityId == faultReview.DeviceId);
                         evaluationExecution.Update(workOrder.Id.ToString(), workOrder.Code, evaluationExecution.CorrespondOrderStatus, evaluationExecution.CompleteDateTime);
                         faultReview.SetProperty("WorkOrderId", workOrder.Id.ToString());
                         faultReview.SetProperty("WorkOrderCode", workOrder.Code);
-                        await _faultReviewRepository.UpdateAsync(faultReview);
+                        await faultReviewRepository.UpdateAsync(faultReview);
                     }
                 }
             }

@@ -154,9 +154,9 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.Packages
             Guid deviceId,
             DeviceMainteabcePackageState state)
         {
-            var o = Devices
+            var device = Devices
                 .FirstOrDefault(x => x.DeviceId == deviceId);
-            o?.SetState(state);
+            device?.SetState(state);
             SyncState();
             return this;
         }
@@ -171,13 +171,13 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.Packages
         public virtual DeviceMainteabcePackage UpdateDevice(
             Guid deviceId, DateTime begin, DateTime end,string group)
         {
-            var o = Devices
+            var device = Devices
                 .FirstOrDefault(x => x.DeviceId == deviceId);
-            if (o != null)
+            if (device != null)
             {
-                o.Begin = begin;
-                o.End = end;
-                o.Group=group;
+                device.Begin = begin;
+                device.End = end;
+                device.Group=group;
             }
             return this;
         }
@@ -205,9 +205,9 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.Packages
         /// <returns></returns>
         public virtual DeviceMainteabcePackage RemoveDevice(Guid deviceId)
         {
-            var o = Devices
+            var device = Devices
                 .FirstOrDefault(x => x.DeviceId == deviceId);
-            o?.Delete();
+            device?.Delete();
             SyncState();
             return this;
         }

@@ -26,13 +26,13 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.PlannedDeviceMainteabces.D
             Expression<Func<DeviceMainteabcePlan, bool>> result = e => true;
             if (State == DeviceMainteabcePlanState.Audited && AuditIds != null)
             {
-                Expression<Func<DeviceMainteabcePlan, bool>> result2 = o => AuditIds.Contains(o.Id);
-                result = result.And(result2);
+                Expression<Func<DeviceMainteabcePlan, bool>> idExpression = o => AuditIds.Contains(o.Id);
+                result = result.And(idExpression);
             }
             if (State != DeviceMainteabcePlanState.Audited)
             {
-                Expression<Func<DeviceMainteabcePlan, bool>> result2 = o => o.State == State;
-                result = result.And(result2);
+                Expression<Func<DeviceMainteabcePlan, bool>> stateExpression = o => o.State == State;
+                result = result.And(stateExpression);
             }
             return result;
         }

@@ -29,8 +29,8 @@ namespace Jalrinix.DeviceManagement.DeviceMainteabces.PlannedDeviceMainteabces.G
             }
             if (State == DeviceMainteabceGroupState.Audited && AuditIds != null)
             {
-                Expression<Func<DeviceMainteabceGroup, bool>> result2 = o => AuditIds.Contains(o.Id);
-                result = result.And(result2);
+                Expression<Func<DeviceMainteabceGroup, bool>> idExpression = o => AuditIds.Contains(o.Id);
+                result = result.And(idExpression);
             }
             return result;
         }
